@@ -14,9 +14,13 @@ namespace QW_API
 		/// </summary>
 		private Hashtable _answerChoices = new Hashtable();
 
-		internal Hashtable htAnswerChoices
+		/// <summary>
+		/// A sorted copy of the table, so choices are read in ordering-letter order, which is the
+		/// order they were added.
+		/// </summary>
+		internal SortedList htAnswerChoices
 		{
-			get{return _answerChoices;}
+			get{return new SortedList(_answerChoices);}
 		}
 
 		public int Count

@@ -215,11 +215,11 @@ namespace QW_API
                        
 						Fields.Add("QEPropsQuestion",question.QuestionText);
 						// The maximum comes from the first stored entry, as a string. With no
-						// entry, the int 1 is stored instead.
+						// entry, the string "1" is stored instead.
 						if (question.correctAnswers.Count > 0)
 							Fields.Add("QEPropsMaxAnswers", question.correctAnswers.alCorrectAnswers[0]);
 						else
-							Fields.Add("QEPropsMaxAnswers", 1); //basically of the first one
+							Fields.Add("QEPropsMaxAnswers", "1"); //basically of the first one
                         
 						StringBuilder sb_pcrd =new StringBuilder();
 						// The bool is appended as "False". Example: "5=Paris" and "0=Rome" give
@@ -456,14 +456,16 @@ namespace QW_API
 						htAnswerChoices.Add(de.Key,sTransformStringWithSplitter((string)de.Value,'='));
 					else
 						htAnswerChoices.Add(de.Key,de.Value);
-				// This swaps encoded tables into the shared Question. A later GetQuestion call
-				// attaches the component's own raw tables again.
+				// The encoded tables go into new objects on the question, so the component's own
+				// raw tables are left as they were for the next save.
+				question.answerChoises = new AnswerChoices();
 				question.answerChoises.vAddAllAnswers(htAnswerChoices);
 
 				
 				Hashtable htAnswerFeedbacks = new Hashtable();
 				foreach(DictionaryEntry de in question.answerFeedbacks.htAnswerFeedbacks)
 					htAnswerFeedbacks.Add(de.Key,sTransformString((string)de.Value));
+				question.answerFeedbacks = new AnswerFeedbacks();
 				question.answerFeedbacks.vAddAllFeedbacks(htAnswerFeedbacks);
 
 				vCompleteOutFields(question);

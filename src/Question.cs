@@ -176,8 +176,8 @@ namespace QW_API
 		#region Public Methods
 
 		/// <summary>
-		/// Overrides must call this first, so that title, text, type and number are set before
-		/// answer collections are attached.
+		/// Overrides must call this first, so that title, text, type and number are set, and the
+		/// answer collections are new and empty, before each kind attaches its own.
 		/// </summary>
 		internal virtual void BuildQuestion() // to be overridden
 		{
@@ -187,6 +187,9 @@ namespace QW_API
 			_question.TypeString=_TypeString;
 			_question.QuestionFeedback=_QuestionFeedback;
 			_question.QuestionNumber=_QuestionNumber;
+			_question.answerChoises=new AnswerChoices();
+			_question.answerFeedbacks=new AnswerFeedbacks();
+			_question.correctAnswers=new CorrectAnswers();
 		}
 
 		/// <summary>
