@@ -40,13 +40,15 @@ namespace QW_API
 			// removes entries.
 			_lstExceptionLog.Add(ex);
 			_iLastExceptionIndex=_lstExceptionLog.Count-1;
-			ExceptionAdded(ex);
+			if(ExceptionAdded!=null)
+				ExceptionAdded(ex);
 		}
 		public static void vHandleExceptionMsgBox(Exception ex)
 		{
 			_lstExceptionLog.Add(ex);
 			_iLastExceptionIndex=_lstExceptionLog.Count-1;
-			ExceptionAdded(ex);
+			if(ExceptionAdded!=null)
+				ExceptionAdded(ex);
 			// The message box appears only after the entry is logged and subscribers are notified.
 			// It is modal.
 			MessageBox.Show(ex.Message);

@@ -182,9 +182,9 @@ namespace QW_API
 							sb_sqnc.Append(de.Value);
 							sb_sqnc.Append(";");
 						}
-						// This drops the trailing separator. With no answers the builder is empty,
-						// indexing it throws, and the error is logged by the catch below.
-						if(sb_sqnc[sb_sqnc.Length-1]==';')
+						// This drops the trailing separator. With no answers the builder stays empty
+						// and the field is written empty.
+						if(sb_sqnc.Length>0 && sb_sqnc[sb_sqnc.Length-1]==';')
 							sb_sqnc.Remove(sb_sqnc.Length-1,1);
 						Fields.Add("QEPropsSequencing", sb_sqnc.ToString());
                                                 
@@ -254,7 +254,7 @@ namespace QW_API
 							// Example: "cat=feline" contributes "cat;feline;".
 							sb_mtch.Append(((string)de.Value).Replace('=',';') + ";");
 						}
-						if(sb_mtch[sb_mtch.Length-1]==';')
+						if(sb_mtch.Length>0 && sb_mtch[sb_mtch.Length-1]==';')
 							sb_mtch.Remove(sb_mtch.Length-1,1);
 
 						Fields.Add("QEPropsMatching", sb_mtch.ToString());
@@ -361,7 +361,7 @@ namespace QW_API
 						{
 							sb_blnk.Append(de.Value+";");
 						}
-						if(sb_blnk[sb_blnk.Length-1]==';')
+						if(sb_blnk.Length>0 && sb_blnk[sb_blnk.Length-1]==';')
 							sb_blnk.Remove(sb_blnk.Length-1,1);
 
 						Fields.Add("QEPropsAcceptableAnswers", sb_blnk.ToString());
@@ -445,9 +445,8 @@ namespace QW_API
 				question.QuestionFeedback = sTransformString(question.QuestionFeedback);
 
 				Hashtable htAnswerChoices = new Hashtable();
-				// Partial-credit values stay raw because the formatter must still find their '='.
-				// Matching values are encoded per side, keeping '='. All other values are encoded
-				// whole.
+				// Matching and partial-credit values are encoded per side, keeping the '=' that the
+				// formatter still looks for. All other values are encoded whole.
 				foreach(DictionaryEntry de in question.answerChoises.htAnswerChoices)
 					if(question.TypeString != Question.MATCHING_QUESTION_TYPE_STRING &&
 						question.TypeString != QuestionConst.PARTIAL_CREDIT_QUESTION_TYPE_STRING)
@@ -455,7 +454,7 @@ namespace QW_API
 					else if(question.TypeString == Question.MATCHING_QUESTION_TYPE_STRING)
 						htAnswerChoices.Add(de.Key,sTransformStringWithSplitter((string)de.Value,'='));
 					else
-						htAnswerChoices.Add(de.Key,de.Value);
+						htAnswerChoices.Add(de.Key,sTransformStringWithSplitter((string)de.Value,'='));
 				// The encoded tables go into new objects on the question, so the component's own
 				// raw tables are left as they were for the next save.
 				question.answerChoises = new AnswerChoices();

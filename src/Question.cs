@@ -486,8 +486,8 @@ namespace QW_API
 		public void AddAnswerChoice(string sAnswer, int iPoints)
 		{
 			// The choice is stored as "points=text", and the formatter later turns '=' into ';'.
-			// Example: (5,"Paris") is stored as "5=Paris" and emitted as "5;Paris". Partial-credit
-			// values are not URL-encoded by qfFormatOne.
+			// Example: (5,"Paris") is stored as "5=Paris" and emitted as "5;Paris". qfFormatOne
+			// URL-encodes each side of the '='.
 			_acAnsChoices.vAddAnswer(Utilities.Alphabet[_acAnsChoices.Count].ToString(), string.Format("{0}={1}", iPoints, sAnswer));
 		}
 

@@ -117,11 +117,11 @@ namespace QW_API
                     }
 				}								
 			}
-			catch(Exception e)
+			catch(Exception)
 			{
-				// An exception here stops the rest of this list but is only logged, so Save can
-				// still write a partial file.
-				ExceptionLog.vHandleException(e);
+				// An exception here stops the rest of this list and is passed up to Save, which logs
+				// it once and returns false without writing a partial file.
+				throw;
 			}
 		}
 	}

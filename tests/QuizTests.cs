@@ -180,14 +180,36 @@ namespace QW_API.Tests
 			Assert.NotNull(xnQuestion(xdDoc, "49"));
 		}
 
-		[Fact]
-		public void Error_IsLoggedAndOtherQuestionsWritten()
+		/// <summary>
+		/// A section that holds no question object makes the save fail.
+		/// </summary>
+		private static Quiz qzFailingQuiz()
 		{
-			XmlDocument xdDoc = xdSave(qzQuizOf(new Question_Sequencing(), new Question_Paragraph()));
+			Question_Section qsSection = new Question_Section();
+			qsSection.AddQuestion(null);
+			return qzQuizOf(qsSection, new Question_Paragraph());
+		}
+
+		[Fact]
+		public void Error_IsLoggedOnceAndSaveReturnsFalse()
+		{
+			string sPath = Path.Combine(_sFolder, "quiz.xml");
+
+			Assert.False(qzFailingQuiz().Save(sPath));
 
 			Exception exLogged = Assert.Single(_alLogged) as Exception;
 			Assert.Same(exLogged, ExceptionLog.lstExceptionLog[ExceptionLog.iLastExceptionIndex]);
-			Assert.NotNull(xnQuestion(xdDoc, "49"));
+			Assert.False(File.Exists(sPath));
+		}
+
+		[Fact]
+		public void Error_WithNoSubscriberIsStillLogged()
+		{
+			ExceptionLog.ExceptionAdded -= vOnException;
+			int iLogged = ExceptionLog.lstExceptionLog.Count;
+
+			Assert.False(qzFailingQuiz().Save(Path.Combine(_sFolder, "quiz.xml")));
+			Assert.Equal(iLogged + 1, ExceptionLog.lstExceptionLog.Count);
 		}
 
 		[Fact]
