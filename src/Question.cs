@@ -270,7 +270,7 @@ namespace QW_API
 			// An explanation carries only question text. The formatter reads nothing else for this
 			// type.
 			_Type=QuestionType.Explanation;
-			_TypeString="";
+			_TypeString=Question.OTHER_TYPE_STRING;
 		}
 		
 

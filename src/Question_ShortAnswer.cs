@@ -14,7 +14,7 @@ namespace QW_API
 		public Question_ShortAnswer()
 		{
 			_Type = QuestionType.ShortAnswer;
-			_TypeString = "s";
+			_TypeString = Question.SHORT_ANSWER_QUESTION_TYPE_STRING;
 		}
         /// <summary>
         /// Adds a correct answer and specific feedback for that ansewer to the 

@@ -15,7 +15,7 @@ namespace QW_API
 		{
 			_Type = QuestionType.TrueFalse;
 			// The true/false type writes an empty type string, while short answer uses "s".
-			_TypeString = "";
+			_TypeString = Question.OTHER_TYPE_STRING;
 		}
         /// <summary>
         /// Sets the value to the one passed in.
