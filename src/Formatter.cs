@@ -451,8 +451,6 @@ namespace QW_API
 					if(question.TypeString != Question.MATCHING_QUESTION_TYPE_STRING &&
 						question.TypeString != QuestionConst.PARTIAL_CREDIT_QUESTION_TYPE_STRING)
 						htAnswerChoices.Add(de.Key,sTransformString((string)de.Value));
-					else if(question.TypeString == Question.MATCHING_QUESTION_TYPE_STRING)
-						htAnswerChoices.Add(de.Key,sTransformStringWithSplitter((string)de.Value,'='));
 					else
 						htAnswerChoices.Add(de.Key,sTransformStringWithSplitter((string)de.Value,'='));
 				// The encoded tables go into new objects on the question, so the component's own
