@@ -18,7 +18,7 @@ namespace QW_API
 		/// A sorted copy of the table, so choices are read in ordering-letter order, which is the
 		/// order they were added.
 		/// </summary>
-		internal SortedList htAnswerChoices
+		internal SortedList slAnswerChoices
 		{
 			get{return new SortedList(_answerChoices);}
 		}

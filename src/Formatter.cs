@@ -177,7 +177,7 @@ namespace QW_API
 						Fields.Add("QEPropsFeedback","true;Correct;Incorrect");
 						Fields.Add("QEPropsQuestion",question.QuestionText);
 						StringBuilder sb_sqnc = new StringBuilder();
-						foreach (DictionaryEntry de in question.answerChoises.htAnswerChoices)
+						foreach (DictionaryEntry de in question.answerChoises.slAnswerChoices)
 						{
 							sb_sqnc.Append(de.Value);
 							sb_sqnc.Append(";");
@@ -225,7 +225,7 @@ namespace QW_API
 						// The bool is appended as "False". Example: "5=Paris" and "0=Rome" give
 						// "False;5;Paris;;0;Rome" once the trailing ';' is removed.
 						sb_pcrd.Append(false);
-						foreach (DictionaryEntry de in question.answerChoises.htAnswerChoices)
+						foreach (DictionaryEntry de in question.answerChoises.slAnswerChoices)
 						{
 							sb_pcrd.Append(";" + ((string)de.Value).Replace('=',';') + ";");
 						}
@@ -249,7 +249,7 @@ namespace QW_API
 						Fields.Add("QEPropsFeedback","True;Correct;Incorrect");
 						Fields.Add("QEPropsQuestion",question.QuestionText);
 						StringBuilder sb_mtch = new StringBuilder();
-						foreach (DictionaryEntry de in question.answerChoises.htAnswerChoices)
+						foreach (DictionaryEntry de in question.answerChoises.slAnswerChoices)
 						{
 							// Example: "cat=feline" contributes "cat;feline;".
 							sb_mtch.Append(((string)de.Value).Replace('=',';') + ";");
@@ -280,7 +280,7 @@ namespace QW_API
 						else
 							sb_mch.Append("False;");
                         
-						foreach (DictionaryEntry de in question.answerChoises.htAnswerChoices)
+						foreach (DictionaryEntry de in question.answerChoises.slAnswerChoices)
 						{
 							string feedback = string.Empty;
 							if (question.answerFeedbacks.htAnswerFeedbacks.ContainsKey(de.Key))
@@ -316,7 +316,7 @@ namespace QW_API
 						else
 							sb_resp.Append("False;");
                         
-						foreach (DictionaryEntry de in question.answerChoises.htAnswerChoices)
+						foreach (DictionaryEntry de in question.answerChoises.slAnswerChoices)
 						{
 							string feedback = string.Empty;
 							if (question.answerFeedbacks.htAnswerFeedbacks.ContainsKey(de.Key))
@@ -357,7 +357,7 @@ namespace QW_API
 						Fields.Add("QEPropsFeedback","True;Correct;Incorrect");
 						Fields.Add("QEPropsQuestion",question.QuestionText);
 						StringBuilder sb_blnk = new StringBuilder();
-						foreach (DictionaryEntry de in question.answerChoises.htAnswerChoices)
+						foreach (DictionaryEntry de in question.answerChoises.slAnswerChoices)
 						{
 							sb_blnk.Append(de.Value+";");
 						}
@@ -383,7 +383,7 @@ namespace QW_API
 						else
 							sb_trfl.Append("False;");
                         
-						foreach (DictionaryEntry de in question.answerChoises.htAnswerChoices)
+						foreach (DictionaryEntry de in question.answerChoises.slAnswerChoices)
 						{
 							string feedback = string.Empty;
 							if (question.answerFeedbacks.htAnswerFeedbacks.ContainsKey(de.Key))
@@ -447,7 +447,7 @@ namespace QW_API
 				Hashtable htAnswerChoices = new Hashtable();
 				// Matching and partial-credit values are encoded per side, keeping the '=' that the
 				// formatter still looks for. All other values are encoded whole.
-				foreach(DictionaryEntry de in question.answerChoises.htAnswerChoices)
+				foreach(DictionaryEntry de in question.answerChoises.slAnswerChoices)
 					if(question.TypeString != Question.MATCHING_QUESTION_TYPE_STRING &&
 						question.TypeString != QuestionConst.PARTIAL_CREDIT_QUESTION_TYPE_STRING)
 						htAnswerChoices.Add(de.Key,sTransformString((string)de.Value));
