@@ -80,49 +80,42 @@ namespace QW_API
 
         /// <summary>
         /// Writes questions in list order under the given element, or under the quiz root when it
-        /// is null, and goes down into each section's own list.
+        /// is null, and goes down into each section's own list. An exception stops the rest of the
+        /// list and is passed up to Save, which logs it once and returns false without writing a
+        /// partial file.
         /// </summary>
         private void vSaveRecursive(XmlElement xNodeLocation, ArrayList alQuestions, Formatter f, XmlFileWriter xmlfwriter)
 		{
-			try
+			// for each question
+			foreach(QuestionBase qQuestionBase in alQuestions)
 			{
-				// for each question
-				foreach(QuestionBase qQuestionBase in alQuestions)
-				{
-                    //Call appropriate formatter
-                    if (qQuestionBase._Type != QuestionType.Sections)
-                    {
-                        QuestionField qfQuestionRecord;
+                //Call appropriate formatter
+                if (qQuestionBase._Type != QuestionType.Sections)
+                {
+                    QuestionField qfQuestionRecord;
 
-                        qfQuestionRecord = f.qfFormatOne(qQuestionBase);
+                    qfQuestionRecord = f.qfFormatOne(qQuestionBase);
 
-                        // The returned element is only used for sections, so it is ignored here.
-                        xmlfwriter.AddQuestion(xNodeLocation, qfQuestionRecord.Type, qfQuestionRecord.NID, qfQuestionRecord.Fields);
-                    }
-                    // Write the section out to file (first)
-                     else
-                    {
-                        QuestionField qfQuestionRecord;
-                        XmlElement xeLocation;
+                    // The returned element is only used for sections, so it is ignored here.
+                    xmlfwriter.AddQuestion(xNodeLocation, qfQuestionRecord.Type, qfQuestionRecord.NID, qfQuestionRecord.Fields);
+                }
+                // Write the section out to file (first)
+                 else
+                {
+                    QuestionField qfQuestionRecord;
+                    XmlElement xeLocation;
 
-                        qfQuestionRecord = f.qfFormatOne(qQuestionBase);
-                        // For a section node AddQuestion returns its inner Nodes element, so the
-                        // nested questions are written inside the section; any other type gives
-                        // null, which would put them at the root.
-                        xeLocation = xmlfwriter.AddQuestion(xNodeLocation, qfQuestionRecord.Type, qfQuestionRecord.NID, qfQuestionRecord.Fields);
+                    qfQuestionRecord = f.qfFormatOne(qQuestionBase);
+                    // For a section node AddQuestion returns its inner Nodes element, so the
+                    // nested questions are written inside the section; any other type gives
+                    // null, which would put them at the root.
+                    xeLocation = xmlfwriter.AddQuestion(xNodeLocation, qfQuestionRecord.Type, qfQuestionRecord.NID, qfQuestionRecord.Fields);
 
-                        // now Write the question for the section if there is any
-                        if(qQuestionBase.alQuestions.Count > 0)
-                            vSaveRecursive(xeLocation, qQuestionBase.alQuestions, f, xmlfwriter);
-                    }
-				}								
-			}
-			catch(Exception)
-			{
-				// An exception here stops the rest of this list and is passed up to Save, which logs
-				// it once and returns false without writing a partial file.
-				throw;
-			}
+                    // now Write the question for the section if there is any
+                    if(qQuestionBase.alQuestions.Count > 0)
+                        vSaveRecursive(xeLocation, qQuestionBase.alQuestions, f, xmlfwriter);
+                }
+			}								
 		}
 	}
 }
