@@ -209,27 +209,23 @@ namespace QW_API
 			try
 			{
 				
-				Assembly _assembly;
-				Stream _textStreamReader;
-
 				string patternFilePath = "pattern.xml";
 				
-				_assembly = Assembly.GetExecutingAssembly(); 
 				// The embedded resource name is the default namespace plus the file name; renaming
 				// either makes the stream null and loading throws.
-				_textStreamReader = _assembly.GetManifestResourceStream("QW_API." + patternFilePath ); 
+				Stream patternStream = Assembly.GetExecutingAssembly().GetManifestResourceStream("QW_API." + patternFilePath ); 
 
-				byte[] bytes = new byte[_textStreamReader.Length];
+				byte[] bytes = new byte[patternStream.Length];
 
-				if(_textStreamReader.CanRead)
+				if(patternStream.CanRead)
 				{
-					int iToRead = (int) _textStreamReader.Length; 
+					int iToRead = (int) patternStream.Length; 
 					int iOffSet = 0; 
 					while (iToRead > 0)            
 					{                
 						// Read can return fewer bytes than asked, so it loops until the whole
 						// length is read or the stream ends.
-						int iRead = _textStreamReader.Read(bytes , iOffSet, iToRead);                
+						int iRead = patternStream.Read(bytes , iOffSet, iToRead);                
 						if (iRead == 0)                   
 						{                                               
 							break;                     
@@ -238,7 +234,7 @@ namespace QW_API
 						iToRead -= iRead;                
 					}     
 
-					_textStreamReader.Close();	
+					patternStream.Close();	
 				}
 					
 					// Decoded as ASCII, so any non-ASCII byte in the template becomes a question
