@@ -102,8 +102,7 @@ namespace QW_API.Utils
 		public static string ExtractUrlEncodedValue(string str, string delimStr, int index)
 		{
 			if(str == null) return null;
-			char [] _delimStr = delimStr.ToCharArray();
-			string [] strArr = str.Split(_delimStr);
+			string [] strArr = str.Split(delimStr.ToCharArray());
 			// No Index Value
 			if(strArr.Length <= index) return "";
 			return UrlDecode(strArr[index]);
@@ -166,9 +165,9 @@ namespace QW_API.Utils
 		private static char IntToHex(int n)
 		{
 			if (n <= 9)
-				return (char)(n + (int)'0');
+				return (char)(n + '0');
 			else
-				return (char)(n - 10 + (int)'a');
+				return (char)(n - 10 + 'a');
 		}
 		
 		private static bool IsSafe(char ch)
@@ -271,13 +270,13 @@ namespace QW_API.Utils
 		private static int HexToInt(char h)
 		{
 			if (h >= '0' && h <= '9')
-				return (int) h - '0';
+				return h - '0';
 	    
 			if (h >= 'a' && h <= 'f')
-				return (int) h - 'a' + 10;
+				return h - 'a' + 10;
 	    
 			if (h >= 'A' && h <= 'F')
-				return (int) h - 'A' + 10;
+				return h - 'A' + 10;
 	    
 			return -1;
 		}
