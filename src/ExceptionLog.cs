@@ -36,8 +36,8 @@ namespace QW_API
 
 		public static void vHandleException(Exception ex)
 		{
-			// The log is static, so every caller in the process shares it. Nothing shown here ever
-			// removes entries.
+			// The log is static, so every caller in the process shares it. Nothing ever removes
+			// entries.
 			_lstExceptionLog.Add(ex);
 			_iLastExceptionIndex=_lstExceptionLog.Count-1;
 			if(ExceptionAdded!=null)

@@ -159,8 +159,8 @@ namespace QW_API
 		private string _QuestionFeedback;
 
 		/// <summary>
-		/// Nothing shown here sets this, so it stays 0. Formatter replaces the NID with a fixed
-		/// value for every type it handles.
+		/// Quiz.AddQuestion sets this to the question's 1-based position; a question added to a
+		/// section keeps 0. Formatter replaces the NID with a fixed value for every type it handles.
 		/// </summary>
 		internal int _QuestionNumber;
 		internal QuestionType _Type;
